@@ -1,0 +1,9 @@
+namespace CommonObj
+{
+    /// <summary>
+    /// Has no members; nothing in the shown files refers to it.
+    /// </summary>
+    public class Class1
+    {
+    }
+}
