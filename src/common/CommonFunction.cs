@@ -157,7 +157,7 @@ namespace CommonObj.common
                         }
                         else
                         {
-                            if (_channelObj.listIp.IndexOf("," + clientIp + ",") > 0)
+                            if (_channelObj.listIp.IndexOf("," + clientIp + ",") >= 0)
                             {
                                 tokenResult = true;
                             }

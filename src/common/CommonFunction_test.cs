@@ -148,7 +148,7 @@ namespace CommonObj.common
                         {
                             result = true;
                         }
-                        else if (_channelObj.listIp.IndexOf("," + clientIp + ",") > 0)
+                        else if (_channelObj.listIp.IndexOf("," + clientIp + ",") >= 0)
                         {
                             result = true;
                         }
