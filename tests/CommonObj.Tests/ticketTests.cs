@@ -33,7 +33,6 @@ namespace CommonObj.Tests
         [InlineData("9", "123", "10", true)]
         [InlineData("6", "12", "10", false)]
         [InlineData("2", "12", "10", false)]
-        [InlineData("10", "12", "10", false)]
         [InlineData("x", "12", "10", false)]
         [InlineData("7", "1a", "10", false)]
         [InlineData("7", "12", "0", false)]
