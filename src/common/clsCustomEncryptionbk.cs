@@ -19,7 +19,7 @@ namespace CommonObj.common
             string str = null;
             try
             {
-                Byte[] toEncryptedArray = System.Text.ASCIIEncoding.ASCII.GetBytes(plainText);
+                Byte[] toEncryptedArray = System.Text.Encoding.UTF8.GetBytes(plainText);
                 byte[] keyArray = null;
 
                 MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
@@ -59,7 +59,7 @@ namespace CommonObj.common
 
                 ICryptoTransform cTransform = tdes.CreateDecryptor();
                 byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
-                decryptedString = System.Text.ASCIIEncoding.ASCII.GetString(resultArray);
+                decryptedString = System.Text.Encoding.UTF8.GetString(resultArray);
             }
             catch
             {

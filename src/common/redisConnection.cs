@@ -95,9 +95,9 @@ namespace CommonObj.common
         {
             try
             {
-                // Every call overwrites the shared database property, so it always points at the
-                // store index most recently used.
-                database = redis.GetDatabase(dbIndex);
+                // Each call takes its own handle on the store, so calls on other threads with other
+                // indices can't redirect it.
+                IDatabase database = redis.GetDatabase(dbIndex);
                 // A reply slower than 5 seconds counts as a failed ping, just like an exception.
                 if (database.Ping().TotalSeconds > 5)
                 {
@@ -115,7 +115,7 @@ namespace CommonObj.common
         {
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 return database.KeyExists(key);
             }
             catch (Exception e)
@@ -130,7 +130,7 @@ namespace CommonObj.common
             string result = null;
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 // A missing key comes back as null, the same as a failure.
                 result = database.StringGet(key);
             }
@@ -144,7 +144,7 @@ namespace CommonObj.common
         {
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 database.StringSet(key, values);
             }
             catch (Exception e)
@@ -156,7 +156,7 @@ namespace CommonObj.common
         {
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 // The returned task is not awaited. The method returns before the write finishes,
                 // and errors raised by the write never reach this catch.
                 database.StringSetAsync(key, values);
@@ -170,7 +170,7 @@ namespace CommonObj.common
         {
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 // The entry expires after t. It replaces any existing value and its expiry.
                 database.StringSet(key, values, t);
             }
@@ -183,7 +183,7 @@ namespace CommonObj.common
         {
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 database.KeyExpire(key, t);
             }
             catch (Exception e)
@@ -199,7 +199,7 @@ namespace CommonObj.common
                 // doesn't match the connection throws, which is swallowed here.
                 IServer server = redis.GetServer(ip + ":" + port);
 
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 // The pattern gets a trailing "*", so this works as a prefix match. Keys are
                 // scanned lazily in pages of 250 and expired one at a time, so keys added during
                 // the loop may or may not be covered.
@@ -217,7 +217,7 @@ namespace CommonObj.common
         {
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 database.KeyDelete(key);
             }
             catch (Exception e)
@@ -229,7 +229,7 @@ namespace CommonObj.common
         {
             try
             {
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 // Same as setByKeyAsync: this returns before the delete completes.
                 database.KeyDeleteAsync(key);
             }
@@ -244,7 +244,7 @@ namespace CommonObj.common
             {
                 IServer server = redis.GetServer(ip + ":" + port);
 
-                database = redis.GetDatabase(dbIndex);
+                IDatabase database = redis.GetDatabase(dbIndex);
                 // Same prefix scan as the expire loop. Deletion is per key, so a failure partway
                 // leaves the earlier keys deleted and the rest in place.
                 foreach (var key in server.Keys(dbIndex, pattern: _pattern + "*", pageSize: 250))

@@ -25,6 +25,7 @@ namespace CommonObj.Tests
             Assert.Equal("lgK31ZMCFsa7Kb62j5ZeJg==", cipher);
             Assert.Equal("5091234567|199", clsCustomEncryptionbk.Decrypt(cipher, "secret-key"));
             Assert.Equal("", clsCustomEncryptionbk.Decrypt(cipher.Substring(4), "secret-key"));
+            Assert.Equal("Lô tô 6", clsCustomEncryptionbk.Decrypt(clsCustomEncryptionbk.Encrypt("Lô tô 6", "secret-key"), "secret-key"));
         }
 
         [Fact]

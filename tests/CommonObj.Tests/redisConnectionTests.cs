@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using CommonObj.common;
 using CommonObj.stubs;
 using Xunit;
@@ -33,6 +34,23 @@ namespace CommonObj.Tests
 
             _redis.close();
             Assert.False(_redis.isConnet());
+        }
+
+        [Fact]
+        public void aCallOnAnotherStoreDoesNotRedirectAPatternDelete()
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                _redis.setByKey(3, "TRANS_" + i, "3");
+                _redis.setByKey(4, "TRANS_" + i, "4");
+            }
+            Task deleting = Task.Run(() => _redis.delAllkeyByPattern(4, "TRANS_"));
+            while (!deleting.IsCompleted)
+            {
+                _redis.existsByKey(3, "TRANS_0");
+            }
+            Assert.Equal(0, _redis.getSizeDatabase(4));
+            Assert.Equal(200, _redis.getSizeDatabase(3));
         }
 
         [Fact]
