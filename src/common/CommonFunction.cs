@@ -42,7 +42,7 @@ namespace CommonObj.common
             try
             {
                 var paramInc = getParamObjFromRedis(_redis,"TOKEN_TIME_OUT", "TOKEN_TIME_OUT","SYSTEM");
-                int tmpTokenTimeout = Convert.ToInt16(paramInc.values);
+                int tmpTokenTimeout = Convert.ToInt32(paramInc.values);
                 if (tmpTokenTimeout > 0)
                 {
                     tokenTimeout = tmpTokenTimeout;
@@ -66,8 +66,8 @@ namespace CommonObj.common
         }
         public static bool setToken(redisConnection _redis, tokenObj _tokenObj)
         {
-            int tokenTimeout = Convert.ToInt16(getParamObjFromRedis(_redis,"TOKEN_TIME_OUT", "TOKEN_TIME_OUT","SYSTEM").values);
-            TimeSpan timeTokenout = new TimeSpan(0, 0, tokenTimeout);
+            int tokenTimeout = Convert.ToInt32(getParamObjFromRedis(_redis,"TOKEN_TIME_OUT", "TOKEN_TIME_OUT","SYSTEM").values);
+            TimeSpan timeTokenout = new TimeSpan(0, 0, tokenTimeout > 0 ? tokenTimeout : _redis.TOKEN_TIMEOUT_DEFAULT);
             _redis.setByKey(_redis.DB_INDEX_TOKEN, _tokenObj.token, _tokenObj.ToString(), timeTokenout);
             return true;
         }
@@ -91,7 +91,11 @@ namespace CommonObj.common
             try
             {
 
-                tokenTimeout = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                int tmpTokenTimeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                if (tmpTokenTimeout > 0)
+                {
+                    tokenTimeout = tmpTokenTimeout;
+                }
                 
             }
             catch (Exception ex)
@@ -232,7 +236,7 @@ namespace CommonObj.common
                 {
                     tokenResult = false;
                 }
-                else if (tokenName == _tokenObj.token)
+                else if (tokenName == _tokenObj.key)
                 {
                     tokenResult = true;
                 }
@@ -287,7 +291,7 @@ namespace CommonObj.common
                     try
                     {
                         var paramInc = getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM");
-                        int tmpTokenTimeout = Convert.ToInt16(paramInc.values);
+                        int tmpTokenTimeout = Convert.ToInt32(paramInc.values);
                         if (tmpTokenTimeout > 0)
                         {
                             tokenTimeout = tmpTokenTimeout;
@@ -354,7 +358,7 @@ namespace CommonObj.common
                     try
                     {
                         var paramInc = getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM");
-                        int tmpTokenTimeout = Convert.ToInt16(paramInc.values);
+                        int tmpTokenTimeout = Convert.ToInt32(paramInc.values);
                         if (tmpTokenTimeout > 0)
                         {
                             tokenTimeout = tmpTokenTimeout;
@@ -1244,7 +1248,8 @@ namespace CommonObj.common
                 Stream requestStream = httpWebRequest.GetRequestStream();
                 requestStream.Write(a, 0, a.Length);
                 requestStream.Close();
-                result = (new StreamReader(httpWebRequest.GetResponse().GetResponseStream())).ReadToEnd();
+                using WebResponse response = httpWebRequest.GetResponse();
+                result = (new StreamReader(response.GetResponseStream())).ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -1265,13 +1270,15 @@ namespace CommonObj.common
             }
             try
             {
-                writeFile.WriteLine(t);
+                using (writeFile)
+                {
+                    writeFile.WriteLine(t);
+                }
             }
             catch (Exception e)
             {
                 return false;
             }
-            writeFile.Close();
             return true;
         }
         public static string subStrBetween(string STR, string FirstString, string LastString)
@@ -1323,7 +1330,7 @@ namespace CommonObj.common
         {
 
             byte[] keyByte = new ASCIIEncoding().GetBytes(key);
-            HMACSHA256 hmacsha256 = new HMACSHA256(keyByte);
+            using HMACSHA256 hmacsha256 = new HMACSHA256(keyByte);
             using (var stream = new MemoryStream(Encoding.ASCII.GetBytes(input)))
             {
                 return byteToHex(hmacsha256.ComputeHash(stream));

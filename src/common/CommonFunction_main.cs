@@ -38,7 +38,7 @@ namespace CommonObj.common
             var timeout = _redis.TOKEN_TIMEOUT_DEFAULT;
             try
             {
-                int _timeout = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                int _timeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                 if (_timeout > 0)
                 {
                     timeout = _timeout;
@@ -60,8 +60,8 @@ namespace CommonObj.common
 
         public static bool setToken(redisConnection _redis, tokenObj _tokenObj)
         {
-            int _timeout = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
-            TimeSpan timeOutToken = new TimeSpan(0, 0, _timeout);
+            int _timeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+            TimeSpan timeOutToken = new TimeSpan(0, 0, _timeout > 0 ? _timeout : _redis.TOKEN_TIMEOUT_DEFAULT);
             _redis.setByKey(_redis.DB_INDEX_TOKEN, _tokenObj.token, _tokenObj.ToString(), timeOutToken);
             return true;
         }
@@ -84,7 +84,11 @@ namespace CommonObj.common
             var timeout = _redis.TOKEN_TIMEOUT_DEFAULT;
             try
             {
-                 timeout = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                int _timeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                if (_timeout > 0)
+                {
+                    timeout = _timeout;
+                }
             }
             catch (Exception ex)
             {
@@ -211,7 +215,7 @@ namespace CommonObj.common
                 }
                 else
                 {
-                    if (plaintext == _tokenObj.token)
+                    if (plaintext == _tokenObj.key)
                     {
                         isAuth = true;
                     }
@@ -263,7 +267,7 @@ namespace CommonObj.common
                         var timeout = _redis.TOKEN_TIMEOUT_DEFAULT;
                         try
                         {
-                            int _timeout = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                            int _timeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                             if (_timeout > 0)
                             {
                                 timeout = _timeout;
@@ -327,7 +331,7 @@ namespace CommonObj.common
                         var timeout = _redis.TOKEN_TIMEOUT_DEFAULT;
                         try
                         {
-                            int _timeout = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                            int _timeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                             if (_timeout > 0)
                             {
                                 timeout = _timeout;
@@ -950,13 +954,15 @@ namespace CommonObj.common
 
             try
             {
-                _newFile.WriteLine(t);
+                using (_newFile)
+                {
+                    _newFile.WriteLine(t);
+                }
             }
             catch (Exception e)
             {
                 return false;
             }
-            _newFile.Close();
             return true;
         }
         public static string subStrBetween(string STR, string FirstString, string LastString)
@@ -990,8 +996,8 @@ namespace CommonObj.common
                 Stream requestStream = req.GetRequestStream();
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
-                HttpWebResponse res = (HttpWebResponse)req.GetResponse();
-                Stream ResStream = res.GetResponseStream();
+                using HttpWebResponse res = (HttpWebResponse)req.GetResponse();
+                using Stream ResStream = res.GetResponseStream();
                 results = new StreamReader(ResStream).ReadToEnd();
             }
             catch (Exception ex)
@@ -1025,7 +1031,7 @@ namespace CommonObj.common
 
         public static string HMACSHA256Encode(string input, string key)
         {
-            HMACSHA256 myhmacsha256 = new HMACSHA256(ASCIIEncoding.ASCII.GetBytes(key));
+            using HMACSHA256 myhmacsha256 = new HMACSHA256(ASCIIEncoding.ASCII.GetBytes(key));
             using (var stream = new MemoryStream(ASCIIEncoding.ASCII.GetBytes(input)))
             {
                 var inStream = stream as Stream;

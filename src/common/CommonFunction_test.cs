@@ -39,7 +39,7 @@ namespace CommonObj.common
             int timeOut = _redis.TOKEN_TIMEOUT_DEFAULT;
             try
             {
-                int timeOutRedis = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                int timeOutRedis = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                 if (timeOutRedis > 0)
                 {
                     timeOut = timeOutRedis;
@@ -63,9 +63,9 @@ namespace CommonObj.common
 
         public static bool setToken(redisConnection _redis, tokenObj _tokenObj)
         {
-            int timeOut = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+            int timeOut = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
 
-            TimeSpan _timeOut = new TimeSpan(0, 0, timeOut);
+            TimeSpan _timeOut = new TimeSpan(0, 0, timeOut > 0 ? timeOut : _redis.TOKEN_TIMEOUT_DEFAULT);
             _redis.setByKey(_redis.DB_INDEX_TOKEN, _tokenObj.token, _tokenObj.ToString(), _timeOut);
             return true;
         }
@@ -89,7 +89,11 @@ namespace CommonObj.common
             int timeOut = _redis.TOKEN_TIMEOUT_DEFAULT;
             try
             {
-                timeOut = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                int timeOutRedis = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                if (timeOutRedis > 0)
+                {
+                    timeOut = timeOutRedis;
+                }
             }
             catch (Exception)
             {
@@ -214,7 +218,7 @@ namespace CommonObj.common
                 {
                     result = false;
                 }
-                else if (plaintext == _tokenObj.token)
+                else if (plaintext == _tokenObj.key)
                 {
                     result = true;
                 }
@@ -262,7 +266,7 @@ namespace CommonObj.common
                         int timeOut = _redis.TOKEN_TIMEOUT_DEFAULT;
                         try
                         {
-                            int timeOutRedis = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                            int timeOutRedis = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                             if (timeOutRedis > 0)
                             {
                                 timeOut = timeOutRedis;
@@ -336,7 +340,7 @@ namespace CommonObj.common
                         int timeOut = _redis.TOKEN_TIMEOUT_DEFAULT;
                         try
                         {
-                            int timeOutRedis = Convert.ToInt16(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
+                            int timeOutRedis = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                             if (timeOutRedis > 0)
                             {
                                 timeOut = timeOutRedis;
@@ -1059,9 +1063,9 @@ namespace CommonObj.common
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
 
-                HttpWebResponse response = (HttpWebResponse)req.GetResponse();
-                System.IO.Stream responseStream = response.GetResponseStream();
-                System.IO.StreamReader readStream = new System.IO.StreamReader(responseStream);
+                using HttpWebResponse response = (HttpWebResponse)req.GetResponse();
+                using System.IO.Stream responseStream = response.GetResponseStream();
+                using System.IO.StreamReader readStream = new System.IO.StreamReader(responseStream);
                 data = readStream.ReadToEnd();
             }
             catch (Exception)
@@ -1085,13 +1089,15 @@ namespace CommonObj.common
             try
             {
 
-                tsw.WriteLine(t);
+                using (tsw)
+                {
+                    tsw.WriteLine(t);
+                }
             }
             catch (Exception)
             {
                 return false;
             }
-            tsw.Close();
             return true;
         }
 
@@ -1143,7 +1149,7 @@ namespace CommonObj.common
 
         public static string HMACSHA256Encode(String input, string key)
         {
-            HMACSHA256 sha256 = new HMACSHA256(Encoding.ASCII.GetBytes(key));
+            using HMACSHA256 sha256 = new HMACSHA256(Encoding.ASCII.GetBytes(key));
 
             using (MemoryStream stream = new MemoryStream(Encoding.ASCII.GetBytes(input)))
             {

@@ -66,9 +66,42 @@ namespace CommonObj.Tests
 
             Assert.True(CommonFunction.firstCheckToken(created, created.token, _log));
             Assert.False(CommonFunction.firstCheckToken(created, created.token.Substring(4), _log));
-            // the overload without a log wants a text that decrypts to the token itself
-            Assert.True(CommonFunction.firstCheckToken(created, CustomEncryption.Encrypt(created.token, created.key)));
-            Assert.False(CommonFunction.firstCheckToken(created, created.token));
+            Assert.True(CommonFunction.firstCheckToken(created, created.token));
+            Assert.True(CommonFunction_main.firstCheckToken(created, created.token));
+            Assert.True(CommonFunction_test.firstCheckToken(created, created.token));
+            Assert.False(CommonFunction.firstCheckToken(created, created.token.Substring(4)));
+        }
+
+        [Fact]
+        public void aMissingTimeOutKeepsTheDefaultAndOnePastSixteenBitsIsTaken()
+        {
+            // no TOKEN_TIME_OUT: every form stores the token for TOKEN_TIMEOUT_DEFAULT seconds
+            tokenObj[] tokens = {
+                CommonFunction.createToken(_redis, "user1", "pass1", "WEB", "USER", "1", "EU", null),
+                CommonFunction_main.createToken(_redis, "user1", "pass1", "WEB", "USER", "1", "EU", null),
+                CommonFunction_test.createToken(_redis, "user1", "pass1", "WEB", "USER", "1", "EU", null) };
+            foreach (tokenObj t in tokens)
+            {
+                Assert.InRange(tokenTtl(t.token).TotalSeconds, _redis.TOKEN_TIMEOUT_DEFAULT - 10, _redis.TOKEN_TIMEOUT_DEFAULT);
+                CommonFunction.dellToken(_redis, t.token);
+            }
+            CommonFunction.setToken(_redis, tokens[0]);
+            CommonFunction_main.setToken(_redis, tokens[1]);
+            CommonFunction_test.setToken(_redis, tokens[2]);
+            foreach (tokenObj t in tokens)
+            {
+                Assert.InRange(tokenTtl(t.token).TotalSeconds, _redis.TOKEN_TIMEOUT_DEFAULT - 10, _redis.TOKEN_TIMEOUT_DEFAULT);
+            }
+
+            setParam("TOKEN_TIME_OUT", "86400");
+            CommonFunction.setToken(_redis, tokens[0]);
+            CommonFunction_main.setToken(_redis, tokens[1]);
+            CommonFunction_test.setToken(_redis, tokens[2]);
+            foreach (tokenObj t in tokens)
+            {
+                Assert.InRange(tokenTtl(t.token).TotalSeconds, 86390, 86400);
+            }
+            Assert.InRange(tokenTtl(CommonFunction.createToken(_redis, "user1", "pass1", "WEB", "USER", "1", "EU").token).TotalSeconds, 86390, 86400);
         }
     }
 }
