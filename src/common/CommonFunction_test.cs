@@ -280,7 +280,7 @@ namespace CommonObj.common
                         TimeSpan _timeOut = new TimeSpan(0, 0, timeOut);
 
                         _redis.setKeyTimeOut(_redis.DB_INDEX_TOKEN, token, _timeOut);
-                        return result; ;
+                        return result;
                     }
                     else
                     {
@@ -355,7 +355,7 @@ namespace CommonObj.common
 
                         _redis.setKeyTimeOut(_redis.DB_INDEX_TOKEN, token, _timeOut);
                         _outTokenObj = _tokenObj;
-                        return result; ;
+                        return result;
                     }
                     else
                     {
@@ -442,38 +442,38 @@ namespace CommonObj.common
 
         public static string getErrCodeObjFromRedis(redisConnection _redis, string channel, string errCode, string langauge)
         {
-            string channelNOTER = "WEB";
-            string langauge_ = "0";
+            string _channel = "WEB";
+            string _language = "0";
             if (!string.IsNullOrEmpty(langauge))
             {
-                langauge_ = langauge;
+                _language = langauge;
             }
             string msg = "";
             errCodeObj obj = new errCodeObj();
             try
             {
-                obj = JsonConvert.DeserializeObject<errCodeObj>(_redis.getByKey(_redis.DB_INDEX_PARAM_CAMPAIGN, "ERRCODE_" + channelNOTER + "_" + errCode));
-                if (langauge_ == "0")
+                obj = JsonConvert.DeserializeObject<errCodeObj>(_redis.getByKey(_redis.DB_INDEX_PARAM_CAMPAIGN, "ERRCODE_" + _channel + "_" + errCode));
+                if (_language == "0")
                 {
                     msg = obj.msg0;
                 }
-                else if (langauge_ == "1")
+                else if (_language == "1")
                 {
                     msg = obj.msg1;
                 }
-                else if (langauge_ == "2")
+                else if (_language == "2")
                 {
                     msg = obj.msg2;
                 }
-                else if (langauge_ == "3")
+                else if (_language == "3")
                 {
                     msg = obj.msg3;
                 }
-                else if (langauge_ == "4")
+                else if (_language == "4")
                 {
                     msg = obj.msg4;
                 }
-                else if (langauge_ == "5")
+                else if (_language == "5")
                 {
                     msg = obj.msg5;
                 }
@@ -514,13 +514,13 @@ namespace CommonObj.common
             try
             {
                 string gameId = _obj.gameId;
-                int gameId_;
-                if (!int.TryParse(gameId, out gameId_))
+                int gameNumber;
+                if (!int.TryParse(gameId, out gameNumber))
                 {
                     return false;
                 }
 
-                if(gameId_>9 || gameId_ <4)
+                if(gameNumber>9 || gameNumber <4)
                 {
                     return false;
                 }    
@@ -528,8 +528,8 @@ namespace CommonObj.common
                 foreach(ticketObj item in _obj.ticket)
                 {
                     string code = item.code;
-                    int _cade_;
-                    if(!int.TryParse(code,out _cade_))
+                    int codeNumber;
+                    if(!int.TryParse(code,out codeNumber))
                     {
                         return false;
                     }
@@ -554,12 +554,12 @@ namespace CommonObj.common
                             return false;
                         }
                     }
-                    long _mon = 0;
-                    if (long.TryParse(item.money, out _mon))
+                    long money = 0;
+                    if (long.TryParse(item.money, out money))
                     {
-                        if (_mon > 0)
+                        if (money > 0)
                         {
-                            totalMoney = totalMoney + _mon;
+                            totalMoney = totalMoney + money;
                         }
                         else
                         {
@@ -587,7 +587,7 @@ namespace CommonObj.common
             string result = "unknow";
             try
             {
-                string jsomPost = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:web=\"http://webservice.bccsgw.norrodor.com/\">\n" +
+                string request = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:web=\"http://webservice.bccsgw.norrodor.com/\">\n" +
                 "   <soapenv:Header/>\n" +
                 "   <soapenv:Body>\n" +
                 "      <web:gwOperation>\n" +
@@ -620,13 +620,13 @@ namespace CommonObj.common
                 string _pass = CommonFunction.getParamObjFromRedis(_redis, "CHARGE_BASIC_PASS", "CHARGE_BASIC_PASS", "SYSTEM").values;
                 string _url = CommonFunction.getParamObjFromRedis(_redis, "CHARGE_BASIC_URL", "CHARGE_BASIC_URL", "SYSTEM").values;
 
-                jsomPost = jsomPost.Replace("#username#", _user);
-                jsomPost = jsomPost.Replace("#password#", _pass);
-                jsomPost = jsomPost.Replace("#msisdn#", _msisdnTemp);
+                request = request.Replace("#username#", _user);
+                request = request.Replace("#password#", _pass);
+                request = request.Replace("#msisdn#", _msisdnTemp);
                 _log.Info("Request :" + reqeust);
                 _log.Info("View of request :" + reqeust);
 
-                string responseObj = "<S:Envelope xmlns:S=\"http://schemas.xmlsoap.org/soap/envelope/\">\n" +
+                string response = "<S:Envelope xmlns:S=\"http://schemas.xmlsoap.org/soap/envelope/\">\n" +
                 "   <S:Body>\n" +
                 "      <ns2:gwOperationResponse xmlns:ns2=\"http://webservice.bccsgw.norrodor.com/\">\n" +
                 "         <Result>\n" +
@@ -638,25 +638,24 @@ namespace CommonObj.common
                 "      </ns2:gwOperationResponse>\n" +
                 "   </S:Body>\n" +
                 "</S:Envelope>";
-                _log.Info("Response :" + reqeust + ": " + responseObj);
+                _log.Info("Response :" + reqeust + ": " + response);
 
-                string error_ = "-2000";
-                if (!(string.IsNullOrEmpty(responseObj)))
+                string error = "-2000";
+                if (!(string.IsNullOrEmpty(response)))
                 {
                     XmlDocument xmlDoc = new XmlDocument();
-                    xmlDoc.LoadXml(responseObj); //Xml returned from WebService
+                    xmlDoc.LoadXml(response); //Xml returned from WebService
 
 
-                    // Now extract the tag value from the 
-                    error_ = xmlDoc.
+                    error = xmlDoc.
                         GetElementsByTagName("error").Item(0).InnerText;
-                    string description_ = xmlDoc.
+                    string description = xmlDoc.
                         GetElementsByTagName("description").Item(0).InnerText;
-                    if (error_ == "0")
+                    if (error == "0")
                     {
-                        string _return_ = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult view :" + _return_);
-                        result = _return_.Split('|')[6];
+                        string returnValue = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult view :" + returnValue);
+                        result = returnValue.Split('|')[6];
                         _log.Info("The packet of msisdn :" + _msisdnTemp + " is: " + result);
                     }
                 }
@@ -673,10 +672,10 @@ namespace CommonObj.common
 
         public static string chargeGW(redisConnection _redis, string reqeust, string msisdn, string money, ILog _log)
         {
-            string error_ = "-2";
+            string result = "-2";
             try
             {
-                string jsomPost = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:web=\"http://webservice.bccsgw.norrodor.com/\">\n" +
+                string request = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:web=\"http://webservice.bccsgw.norrodor.com/\">\n" +
                 "   <soapenv:Header/>\n" +
                 "   <soapenv:Body>\n" +
                 "      <web:gwOperation>\n" +
@@ -711,13 +710,13 @@ namespace CommonObj.common
 
                 string _input = _msisdnTemp + "|" + _shortCode + "|CHARGE_NORBEBEX_LOTTO|1|" + money + "|NATCOMLOTTO" + reqeust;
 
-                jsomPost = jsomPost.Replace("#username#", _user);
-                jsomPost = jsomPost.Replace("#password#", _pass);
-                jsomPost = jsomPost.Replace("#wscode#", _wscode);
-                jsomPost = jsomPost.Replace("#input#", _input);
+                request = request.Replace("#username#", _user);
+                request = request.Replace("#password#", _pass);
+                request = request.Replace("#wscode#", _wscode);
+                request = request.Replace("#input#", _input);
                 _log.Info("Request :" + reqeust);
 
-                string responseObj = "<S:Envelope xmlns:S=\"http://schemas.xmlsoap.org/soap/envelope/\">\n" +
+                string response = "<S:Envelope xmlns:S=\"http://schemas.xmlsoap.org/soap/envelope/\">\n" +
                 "   <S:Body>\n" +
                 "      <ns2:gwOperationResponse xmlns:ns2=\"http://webservice.bccsgw.norrodor.com/\">\n" +
                 "         <Result>\n" +
@@ -729,40 +728,40 @@ namespace CommonObj.common
                 "      </ns2:gwOperationResponse>\n" +
                 "   </S:Body>\n" +
                 "</S:Envelope>";
-                _log.Info("Response :" + reqeust + ": " + responseObj);
+                _log.Info("Response :" + reqeust + ": " + response);
 
-                string error__ = "-2000";
-                if (!(string.IsNullOrEmpty(responseObj)))
+                string error = "-2000";
+                if (!(string.IsNullOrEmpty(response)))
                 {
                     XmlDocument xmlDoc = new XmlDocument();
-                    xmlDoc.LoadXml(responseObj); //Xml returned from WebService
+                    xmlDoc.LoadXml(response); //Xml returned from WebService
 
-                    error__ = xmlDoc.
+                    error = xmlDoc.
                         GetElementsByTagName("error").Item(0).InnerText;
-                    string description_ = xmlDoc.
+                    string description = xmlDoc.
                         GetElementsByTagName("description").Item(0).InnerText;
-                    if (error__ == "0")
+                    if (error == "0")
                     {
-                        string _return_ = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult :" + _return_);
-                        string _errCode = _return_.Split('|')[0];
-                        string _errMsg = _return_.Split('|')[1];
+                        string returnValue = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult :" + returnValue);
+                        string _errCode = returnValue.Split('|')[0];
+                        string _errMsg = returnValue.Split('|')[1];
 
                         if (_errCode == "0")
                         {
-                            error_ = "0";
+                            result = "0";
                         }
                         else if (_errCode == "S-PRF-00025")
                         {
-                            error_ = "21";
+                            result = "21";
                         }
                         else if (_errCode == "55")
                         {
-                            error_ = "1";
+                            result = "1";
                         }
                         else
                         {
-                            error_ = "-2";
+                            result = "-2";
                         }
                     }
                 }
@@ -773,7 +772,7 @@ namespace CommonObj.common
             {
 
             }
-            return error_;
+            return result;
         }
 
         public static string topupBasicAcount(redisConnection _redis, string reqeust, string msisdn, string money, out string transId, out string errCode, out string errMsg, ILog _log)
@@ -781,10 +780,10 @@ namespace CommonObj.common
             transId = reqeust;
             errCode = "-1";
             errMsg = "Flase";
-            string error_ = "-1";
+            string result = "-1";
             try
             {
-                string jsomPost = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:web=\"http://webservice.bccsgw.norrodor.com/\">\n" +
+                string request = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:web=\"http://webservice.bccsgw.norrodor.com/\">\n" +
                 "   <soapenv:Header/>\n" +
                 "   <soapenv:Body>\n" +
                 "      <web:gwOperation>\n" +
@@ -817,13 +816,13 @@ namespace CommonObj.common
                 string _url = CommonFunction.getParamObjFromRedis(_redis, "TOPUP_BASIC_URL", "TOPUP_BASIC_URL", "SYSTEM").values;
                 string _input = _msisdnTemp + "|" + _shortCode + "|ADD_NORBEBEX_LOTTO|1|" + money + ".0|0|NATCOMLOTTO" + reqeust;
 
-                jsomPost = jsomPost.Replace("#username#", _user);
-                jsomPost = jsomPost.Replace("#password#", _pass);
-                jsomPost = jsomPost.Replace("#wscode#", _wscode);
-                jsomPost = jsomPost.Replace("#input#", _input);
+                request = request.Replace("#username#", _user);
+                request = request.Replace("#password#", _pass);
+                request = request.Replace("#wscode#", _wscode);
+                request = request.Replace("#input#", _input);
                 _log.Info("Request :" + reqeust);
 
-                string responseObj = "<S:Envelope xmlns:S=\"http://schemas.xmlsoap.org/soap/envelope/\">\n" +
+                string response = "<S:Envelope xmlns:S=\"http://schemas.xmlsoap.org/soap/envelope/\">\n" +
                 "   <S:Body>\n" +
                 "      <ns2:gwOperationResponse xmlns:ns2=\"http://webservice.bccsgw.norrodor.com/\">\n" +
                 "         <Result>\n" +
@@ -835,35 +834,35 @@ namespace CommonObj.common
                 "      </ns2:gwOperationResponse>\n" +
                 "   </S:Body>\n" +
                 "</S:Envelope>";
-                _log.Info("Response :" + reqeust + ": " + responseObj);
+                _log.Info("Response :" + reqeust + ": " + response);
 
 
-                string error__ = "-2000";
-                if (!(string.IsNullOrEmpty(responseObj)))
+                string error = "-2000";
+                if (!(string.IsNullOrEmpty(response)))
                 {
                     XmlDocument xmlDoc = new XmlDocument();
-                    xmlDoc.LoadXml(responseObj); //Xml returned from WebService
+                    xmlDoc.LoadXml(response); //Xml returned from WebService
 
-                    error__ = xmlDoc.
+                    error = xmlDoc.
                         GetElementsByTagName("error").Item(0).InnerText;
-                    string description_ = xmlDoc.
+                    string description = xmlDoc.
                         GetElementsByTagName("description").Item(0).InnerText;
-                    if (error__ == "0")
+                    if (error == "0")
                     {
-                        string _return_ = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult :" + _return_);
-                        errCode = _return_.Split('|')[0];
-                        errMsg = _return_.Split('|')[1];
+                        string returnValue = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult :" + returnValue);
+                        errCode = returnValue.Split('|')[0];
+                        errMsg = returnValue.Split('|')[1];
                     }
                 }
-                error_ = "0";
+                result = "0";
 
             }
             catch (Exception)
             {
 
             }
-            return error_;
+            return result;
         }
 
         public static string topupToWallet(redisConnection _redis, string reqeust, string msisdn, string money, out string transId, out string errCode, out string errMsg, ILog _log)
@@ -871,10 +870,10 @@ namespace CommonObj.common
             transId = reqeust;
             errCode = "-1";
             errMsg = "false";
-            string error_ = "-1";
+            string result = "-1";
             try
             {
-                string jsomPost = "{\n" +
+                string request = "{\n" +
                 "    \"partnerCode\": \"#partnerCode#\",\n" +
                 "    \"accessKey\": \"#accessKey#\",\n" +
                 "    \"requestId\": \"#requestId#\",\n" +
@@ -893,15 +892,15 @@ namespace CommonObj.common
                 string _accessKey = Sha256Hash(_secretKey + reqeust);
                 string _timeStamp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff");
 
-                jsomPost = jsomPost.Replace("#partnerCode#", _partnerCode);
-                jsomPost = jsomPost.Replace("#accessKey#", _accessKey);
-                jsomPost = jsomPost.Replace("#requestId#", reqeust);
-                jsomPost = jsomPost.Replace("#requestTime#", _timeStamp);
-                jsomPost = jsomPost.Replace("#requestInfo#", _requestInfo);
+                request = request.Replace("#partnerCode#", _partnerCode);
+                request = request.Replace("#accessKey#", _accessKey);
+                request = request.Replace("#requestId#", reqeust);
+                request = request.Replace("#requestTime#", _timeStamp);
+                request = request.Replace("#requestInfo#", _requestInfo);
 
 
                 string _functionName = "dc92836b9910aecce8f4b216eeeb5506fd8de7a12f224a8938ddd3b79c500a1e";
-                jsomPost = jsomPost.Replace("#functionName#", _functionName);
+                request = request.Replace("#functionName#", _functionName);
 
                 string _msisdnTemp = msisdn;
                 if (msisdn.Length > 3)
@@ -913,23 +912,23 @@ namespace CommonObj.common
                 }
                 _log.Info("topup for msisdn: " + _msisdnTemp);
                 _log.Info("topupToWallet :" + reqeust + ", _msisdnTemp: " + _msisdnTemp);
-                string funtionParams = Base64Encode("{\"msisdn\":" + _msisdnTemp + ",\"amount\":" + money + "}");
-                jsomPost = jsomPost.Replace("#functionParams#", funtionParams);
+                string functionParams = Base64Encode("{\"msisdn\":" + _msisdnTemp + ",\"amount\":" + money + "}");
+                request = request.Replace("#functionParams#", functionParams);
 
 
                 string signature_code = "{accessKey=$accessKey&functionName=$functionName&functionParams=$functionParams&partnerCode=$partnerCode&requestId=$requestId&requestInfo=$requestInfo&requestTime=$requestTime}";
                 signature_code = signature_code.Replace("$accessKey", _accessKey);
                 signature_code = signature_code.Replace("$functionName", _functionName);
-                signature_code = signature_code.Replace("$functionParams", funtionParams);
+                signature_code = signature_code.Replace("$functionParams", functionParams);
                 signature_code = signature_code.Replace("$partnerCode", _partnerCode);
                 signature_code = signature_code.Replace("$requestId", reqeust);
                 signature_code = signature_code.Replace("$requestInfo", _requestInfo);
                 signature_code = signature_code.Replace("$requestTime", _timeStamp);
                 string signData = HMACSHA256Encode(signature_code, _secretKey);
-                jsomPost = jsomPost.Replace("#signature#", signData);
+                request = request.Replace("#signature#", signData);
 
 
-                string responseObj = "{\n" +
+                string response = "{\n" +
                 "    \"partnerCode\": \"norbebex_loto\",\n" +
                 "    \"requestId\": \"123457430\",\n" +
                 "    \"requestTime\": \"2022-02-18T14:06:03.547\",\n" +
@@ -943,28 +942,28 @@ namespace CommonObj.common
                 "        \"responseCode\": \"00000\"\n" +
                 "    }\n" +
                 "}";
-                _log.Info("Response :" + reqeust + ": " + responseObj);
-                topupWalletResponseObj _responseObj = JsonConvert.DeserializeObject<topupWalletResponseObj>(responseObj); 
+                _log.Info("Response :" + reqeust + ": " + response);
+                topupWalletResponseObj _responseObj = JsonConvert.DeserializeObject<topupWalletResponseObj>(response); 
                 if(_responseObj.Status == "200")
                 {
                     errCode = _responseObj.Result.ResponseCode;
                     errMsg = _responseObj.Result.ResponseDescription;
                 }
-                error_ = "0";
+                result = "0";
             }
             catch (Exception ex)
             {
                 _log.Info("topup exeption: " + ex.ToString(), ex);
             }
-            return error_;
+            return result;
         }
 
         public static string checkExistsWallet(redisConnection _redis, string reqeust, string msisdn, ILog _log)
         {
-            string error_ = "-1";
+            string result = "-1";
             try
             {
-                string jsomPost = "{\n" +
+                string request = "{\n" +
                 "    \"username\": \"$user\",\n" +
                 "    \"password\": \"$pass\",\n" +
                 "    \"msisdn\": \"$msisdn\",\n" +
@@ -977,14 +976,14 @@ namespace CommonObj.common
 
                 string _accessKey = Sha256Hash(_pass + reqeust);
 
-                jsomPost = jsomPost.Replace("$user", _user);
-                jsomPost = jsomPost.Replace("$pass", _accessKey);
-                jsomPost = jsomPost.Replace("$msisdn", msisdn);
-                jsomPost = jsomPost.Replace("$reqeust", reqeust);
+                request = request.Replace("$user", _user);
+                request = request.Replace("$pass", _accessKey);
+                request = request.Replace("$msisdn", msisdn);
+                request = request.Replace("$reqeust", reqeust);
 
                 _log.Info("Request :" + reqeust + ", msisdn: " + msisdn);
 
-                string responseObj = "{\n" +
+                string response = "{\n" +
 "    \"status\": \"200\",\n" +
 "    \"timestamp\": \"2022-02-24T05:51:56.800\",\n" +
 "    \"message\": \"OK\",\n" +
@@ -995,21 +994,21 @@ namespace CommonObj.common
 "        \"registerDate\": \"2022-01-27 22:43:01\"\n" +
 "    }\n" +
 "}";
-                _log.Info("Response :" + reqeust + ": " + responseObj);
-                walletCheckExists _responseObj = JsonConvert.DeserializeObject<walletCheckExists>(responseObj);
+                _log.Info("Response :" + reqeust + ": " + response);
+                walletCheckExists _responseObj = JsonConvert.DeserializeObject<walletCheckExists>(response);
                 if (_responseObj.Status  == "200")
                 {
                     if(_responseObj.Result.AccountState== "1" && _responseObj.Result.Role == "EU")
                     {
-                        error_ = "1";
+                        result = "1";
                     }
                     else if(_responseObj.Result.AccountState == "-1")
                     {
-                        error_ = "2";
+                        result = "2";
                     }    
                     else
                     {
-                        error_ = "3";
+                        result = "3";
                     }    
                    
                 }
@@ -1019,7 +1018,7 @@ namespace CommonObj.common
             {
 
             }
-            return error_;
+            return result;
         }
 
         public static string SendPost(string url, string str, ILog _log)
@@ -1114,7 +1113,7 @@ namespace CommonObj.common
 
         public static string stringRemoveFrom0ToString(string STR, string Stringkey)
         {
-            int Pos1 = STR.IndexOf(Stringkey) + Stringkey.Length; ;
+            int Pos1 = STR.IndexOf(Stringkey) + Stringkey.Length;
             return STR.Remove(0, Pos1);
         }
 
