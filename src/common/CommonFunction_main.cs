@@ -495,9 +495,9 @@ namespace CommonObj.common
                 {
                     return false;
                 }
-                foreach (ticketObj _ticketObjObj in _obj.ticket)
+                foreach (ticketObj _ticketObj in _obj.ticket)
                 {
-                    var _codeTiket = _ticketObjObj.code;
+                    var _codeTiket = _ticketObj.code;
                     int _ticketTemp;
                     if (!int.TryParse(_codeTiket, out _ticketTemp))
                     {
@@ -526,7 +526,7 @@ namespace CommonObj.common
                     }
 
                     long _moneyTemp = 0;
-                    if (long.TryParse(_ticketObjObj.money, out _moneyTemp))
+                    if (long.TryParse(_ticketObj.money, out _moneyTemp))
                     {
                         if (_moneyTemp > 0)
                         {
@@ -596,19 +596,18 @@ namespace CommonObj.common
                 _log.Info("View of request :" + reqeust);
                 var _response = sendPostXML(_urlPost, "300000", _requestXml);
                 _log.Info("Response :" + reqeust + ": " + _response);
-                string _respStrignCode = "-2000";
+                string _error = "-2000";
                 if (!string.IsNullOrEmpty(_response))
                 {
                     System.Xml.XmlDocument _xmlDocumentResp = new XmlDocument();
                     _xmlDocumentResp.LoadXml(_response);
-                    _respStrignCode = _xmlDocumentResp.GetElementsByTagName("error").Item(0).InnerText;
-                    var _descriptions = _xmlDocumentResp.GetElementsByTagName("description").Item(0).InnerText;
-                    if (_respStrignCode == "0")
+                    _error = _xmlDocumentResp.GetElementsByTagName("error").Item(0).InnerText;
+                    var _description = _xmlDocumentResp.GetElementsByTagName("description").Item(0).InnerText;
+                    if (_error == "0")
                     {
-                        var _resutl = _xmlDocumentResp.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult view :" + _resutl);
-                        var  _packageList = _resutl.Split('|')[6];
-                        result = _packageList;
+                        var _returnValue = _xmlDocumentResp.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult view :" + _returnValue);
+                        result = _returnValue.Split('|')[6];
                         _log.Info("The packet of msisdn :" + _msisdnTemp + " is: " + result);
                     }
                 }
@@ -665,19 +664,19 @@ namespace CommonObj.common
                 _log.Info("Request :" + reqeust + ", input: " + _inputStr);
                 var _response = sendPostXML(_urlPost, "300000", _requestXml);
                 _log.Info("Response :" + reqeust + ": " + _response);
-                string _respStrignCode = "-2000";
+                string _error = "-2000";
                 if (!string.IsNullOrEmpty(_response))
                 {
                     System.Xml.XmlDocument _xmlDocumentResp = new XmlDocument();
                     _xmlDocumentResp.LoadXml(_response);
-                    _respStrignCode = _xmlDocumentResp.GetElementsByTagName("error").Item(0).InnerText;
-                    var _descriptions = _xmlDocumentResp.GetElementsByTagName("description").Item(0).InnerText;
-                    if (_respStrignCode == "0")
+                    _error = _xmlDocumentResp.GetElementsByTagName("error").Item(0).InnerText;
+                    var _description = _xmlDocumentResp.GetElementsByTagName("description").Item(0).InnerText;
+                    if (_error == "0")
                     {
-                        var _resutl = _xmlDocumentResp.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult :" + _resutl);
-                        var _code = _resutl.Split('|')[0];
-                        var _desc = _resutl.Split('|')[1];
+                        var _returnValue = _xmlDocumentResp.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult :" + _returnValue);
+                        var _code = _returnValue.Split('|')[0];
+                        var _desc = _returnValue.Split('|')[1];
                         if (_code == "0")
                         {
                             result = "0";
@@ -751,19 +750,19 @@ namespace CommonObj.common
                 _log.Info("Request :" + reqeust + ", input: " + _inputStr);
                 var _response = sendPostXML(_urlPost, "300000", _requestXml);
                 _log.Info("Response :" + reqeust + ": " + _response);
-                string _respStrignCode = "-2000";
+                string _error = "-2000";
                 if (!string.IsNullOrEmpty(_response))
                 {
                     System.Xml.XmlDocument _xmlDocumentResp = new XmlDocument();
                     _xmlDocumentResp.LoadXml(_response);
-                    _respStrignCode = _xmlDocumentResp.GetElementsByTagName("error").Item(0).InnerText;
-                    var _descriptions = _xmlDocumentResp.GetElementsByTagName("description").Item(0).InnerText;
-                    if (_respStrignCode == "0")
+                    _error = _xmlDocumentResp.GetElementsByTagName("error").Item(0).InnerText;
+                    var _description = _xmlDocumentResp.GetElementsByTagName("description").Item(0).InnerText;
+                    if (_error == "0")
                     {
-                        var _resutl = _xmlDocumentResp.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult :" + _resutl);
-                        errCode = _resutl.Split('|')[0];
-                        errMsg = _resutl.Split('|')[1];
+                        var _returnValue = _xmlDocumentResp.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult :" + _returnValue);
+                        errCode = _returnValue.Split('|')[0];
+                        errMsg = _returnValue.Split('|')[1];
                     }
                 }
                 result = "0";
@@ -823,17 +822,17 @@ namespace CommonObj.common
 
                 _log.Info("topupToWallet :" + reqeust + ", _msisdnTemp: " + _msisdnTemp);
                 var _functionParams = Base64Encode("{\"msisdn\":" + _msisdnTemp + ",\"amount\":" + money + "}");
-                string _encrypt = "{accessKey=$accessKey&functionName=$functionName&functionParams=$functionParams&" +
+                string _signature = "{accessKey=$accessKey&functionName=$functionName&functionParams=$functionParams&" +
                             "partnerCode=$partnerCode&requestId=$requestId&requestInfo=$requestInfo&requestTime=$requestTime}";
 
-                _encrypt = _encrypt.Replace("$accessKey", _accessKey);
-                _encrypt = _encrypt.Replace("$functionName", _functionName);
-                _encrypt = _encrypt.Replace("$functionParams", _functionParams);
-                _encrypt = _encrypt.Replace("$partnerCode", _partnerCode);
-                _encrypt = _encrypt.Replace("$requestId", reqeust);
-                _encrypt = _encrypt.Replace("$requestInfo", _contenPay);
-                _encrypt = _encrypt.Replace("$requestTime", _requestTime);
-                _encrypt = HMACSHA256Encode(_encrypt, _privateKey);
+                _signature = _signature.Replace("$accessKey", _accessKey);
+                _signature = _signature.Replace("$functionName", _functionName);
+                _signature = _signature.Replace("$functionParams", _functionParams);
+                _signature = _signature.Replace("$partnerCode", _partnerCode);
+                _signature = _signature.Replace("$requestId", reqeust);
+                _signature = _signature.Replace("$requestInfo", _contenPay);
+                _signature = _signature.Replace("$requestTime", _requestTime);
+                _signature = HMACSHA256Encode(_signature, _privateKey);
 
                 _request = _request.Replace("#partnerCode#", _partnerCode);
                 _request = _request.Replace("#accessKey#", _accessKey);
@@ -842,16 +841,16 @@ namespace CommonObj.common
                 _request = _request.Replace("#requestInfo#", _contenPay);
                 _request = _request.Replace("#functionName#", _functionName);
                 _request = _request.Replace("#functionParams#", _functionParams);
-                _request = _request.Replace("#signature#", _encrypt);
+                _request = _request.Replace("#signature#", _signature);
 
                 var _response = SendPost(_urlPost, _request, _log);
                 _log.Info("Response :" + reqeust + ": " + _response);
 
-                topupWalletResponseObj _jsomObj = JsonConvert.DeserializeObject<topupWalletResponseObj>(_response);
-                if (_jsomObj.Status == "200")
+                topupWalletResponseObj _responseObj = JsonConvert.DeserializeObject<topupWalletResponseObj>(_response);
+                if (_responseObj.Status == "200")
                 {
-                    errCode = _jsomObj.Result.ResponseCode;
-                    errMsg = _jsomObj.Result.ResponseDescription;
+                    errCode = _responseObj.Result.ResponseCode;
+                    errMsg = _responseObj.Result.ResponseDescription;
                 }
                 result = "0";
             }
@@ -878,13 +877,13 @@ namespace CommonObj.common
                 string _user = CommonFunction.getParamObjFromRedis(_redis, "TOPUP_WALLET_CHECK_USER",
                  "TOPUP_WALLET_CHECK_USER", "SYSTEM").values;
 
-                string _privateKey = CommonFunction.getParamObjFromRedis(_redis, "TOPUP_WALLET_CHECK_PASS",
+                string _password = CommonFunction.getParamObjFromRedis(_redis, "TOPUP_WALLET_CHECK_PASS",
                     "TOPUP_WALLET_CHECK_PASS", "SYSTEM").values;
 
                 string _urlPost = CommonFunction.getParamObjFromRedis(_redis, "TOPUP_WALLET_CHECK_URL",
                     "TOPUP_WALLET_CHECK_URL", "SYSTEM").values;
 
-                var _pass = Sha256Hash(_privateKey + reqeust);
+                var _pass = Sha256Hash(_password + reqeust);
 
                 _request = _request.Replace("$user", _user);
                 _request = _request.Replace("$pass", _pass);
@@ -894,14 +893,14 @@ namespace CommonObj.common
                 _log.Info("Request :" + reqeust + ", msisdn: " + msisdn);
                 var _response = SendPost(_urlPost, _request, _log);
                 _log.Info("Response :" + reqeust + ": " + _response);
-                walletCheckExists _jsomObj = JsonConvert.DeserializeObject<walletCheckExists>(_response);
-                if (_jsomObj.Status == "200")
+                walletCheckExists _responseObj = JsonConvert.DeserializeObject<walletCheckExists>(_response);
+                if (_responseObj.Status == "200")
                 {
-                    if (_jsomObj.Result.AccountState == "1" && _jsomObj.Result.Role == "EU")
+                    if (_responseObj.Result.AccountState == "1" && _responseObj.Result.Role == "EU")
                     {
                         result = "1";
                     }
-                    else if (_jsomObj.Result.AccountState == "-1")
+                    else if (_responseObj.Result.AccountState == "-1")
                     {
                         result = "2";
                     }
@@ -924,8 +923,7 @@ namespace CommonObj.common
             var _content = new StringContent(str, Encoding.UTF8, "application/json");
             using (var httpClient = new HttpClient())
             {
-                var _timeout = new TimeSpan(0, 5, 0);
-                httpClient.Timeout = _timeout;
+                httpClient.Timeout = new TimeSpan(0, 5, 0);
 
                 var _response = httpClient.PostAsync(url, _content).Result;
                 if (_response.IsSuccessStatusCode)
@@ -1034,8 +1032,7 @@ namespace CommonObj.common
             using HMACSHA256 myhmacsha256 = new HMACSHA256(ASCIIEncoding.ASCII.GetBytes(key));
             using (var stream = new MemoryStream(ASCIIEncoding.ASCII.GetBytes(input)))
             {
-                var inStream = stream as Stream;
-                return byteToHex(myhmacsha256.ComputeHash(inStream));
+                return byteToHex(myhmacsha256.ComputeHash(stream));
             }
         }
 
