@@ -41,8 +41,7 @@ namespace CommonObj.common
             int tokenTimeout = _redis.TOKEN_TIMEOUT_DEFAULT;
             try
             {
-                var paramInc = getParamObjFromRedis(_redis,"TOKEN_TIME_OUT", "TOKEN_TIME_OUT","SYSTEM");
-                int tmpTokenTimeout = Convert.ToInt32(paramInc.values);
+                int tmpTokenTimeout = Convert.ToInt32(getParamObjFromRedis(_redis,"TOKEN_TIME_OUT", "TOKEN_TIME_OUT","SYSTEM").values);
                 if (tmpTokenTimeout > 0)
                 {
                     tokenTimeout = tmpTokenTimeout;
@@ -110,15 +109,15 @@ namespace CommonObj.common
         }
         public static string decryptToken(string token,string key, ILog _log)
         {
-            string tokenName = "";
+            string plaintext = "";
             
             try
             {
                 if (string.IsNullOrEmpty(token))
                 {
-                    return tokenName;
+                    return plaintext;
                 }
-                tokenName = CustomEncryption.Decrypt(token, key);
+                plaintext = CustomEncryption.Decrypt(token, key);
                  
             }
             catch (Exception ex)
@@ -126,7 +125,7 @@ namespace CommonObj.common
                 _log.Info("Loi khi check token: " + ex.Message, ex);
             }
             _log.Info("Decrypt toke:  " + token);
-            return tokenName;
+            return plaintext;
         }
 
         public static bool checkPartnerToken(string token,string channel,string clientIp, redisConnection _redis, ILog _log)
@@ -197,14 +196,14 @@ namespace CommonObj.common
             try
             {
                 
-                var tokenName = CustomEncryption.Decrypt(token, _tokenObj.key);
-                if (string.IsNullOrEmpty(tokenName))
+                var plaintext = CustomEncryption.Decrypt(token, _tokenObj.key);
+                if (string.IsNullOrEmpty(plaintext))
                 {
 
                     _log.Info("Token :" + token + "da bi sua doi roi nhe. Co hacker");
                     tokenResult = false;
                 }
-                else if (tokenName == _tokenObj.key)
+                else if (plaintext == _tokenObj.key)
                 {
                     tokenResult = true;
                 }
@@ -231,12 +230,12 @@ namespace CommonObj.common
             try
             {
 
-                var tokenName = CustomEncryption.Decrypt(token, _tokenObj.key);
-                if (string.IsNullOrEmpty(tokenName))
+                var plaintext = CustomEncryption.Decrypt(token, _tokenObj.key);
+                if (string.IsNullOrEmpty(plaintext))
                 {
                     tokenResult = false;
                 }
-                else if (tokenName == _tokenObj.key)
+                else if (plaintext == _tokenObj.key)
                 {
                     tokenResult = true;
                 }
@@ -274,8 +273,8 @@ namespace CommonObj.common
                     return tokenResult;
                 }
                 tokenObj _tokenObj = JsonConvert.DeserializeObject<tokenObj>(_redis.getByKey(_redis.DB_INDEX_TOKEN, token));
-                var tokenName = decryptToken(token, _tokenObj.key, _log);
-                if (string.IsNullOrEmpty(tokenName))
+                var plaintext = decryptToken(token, _tokenObj.key, _log);
+                if (string.IsNullOrEmpty(plaintext))
                 {
                     tokenResult = false;
                     _log.Info("The token: " + token + " have change");
@@ -284,14 +283,13 @@ namespace CommonObj.common
                   
                 }
 
-                if (tokenName == _tokenObj.key && channel == _tokenObj.channel)
+                if (plaintext == _tokenObj.key && channel == _tokenObj.channel)
                 {
                     tokenResult = true;
                     int tokenTimeout = _redis.TOKEN_TIMEOUT_DEFAULT;
                     try
                     {
-                        var paramInc = getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM");
-                        int tmpTokenTimeout = Convert.ToInt32(paramInc.values);
+                        int tmpTokenTimeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                         if (tmpTokenTimeout > 0)
                         {
                             tokenTimeout = tmpTokenTimeout;
@@ -341,8 +339,8 @@ namespace CommonObj.common
                     return tokenResult;
                 }
                 tokenObj _tokenObj = JsonConvert.DeserializeObject<tokenObj>(_redis.getByKey(_redis.DB_INDEX_TOKEN, token));
-                var tokenName = decryptToken(token, _tokenObj.key, _log);
-                if (string.IsNullOrEmpty(tokenName))
+                var plaintext = decryptToken(token, _tokenObj.key, _log);
+                if (string.IsNullOrEmpty(plaintext))
                 {
                     tokenResult = false;
                     _log.Info("The token: " + token + " have change");
@@ -351,14 +349,13 @@ namespace CommonObj.common
                     
                 }
 
-                if (tokenName == _tokenObj.key && channel == _tokenObj.channel)
+                if (plaintext == _tokenObj.key && channel == _tokenObj.channel)
                 {
                     tokenResult = true;
                     int tokenTimeout = _redis.TOKEN_TIMEOUT_DEFAULT;
                     try
                     {
-                        var paramInc = getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM");
-                        int tmpTokenTimeout = Convert.ToInt32(paramInc.values);
+                        int tmpTokenTimeout = Convert.ToInt32(getParamObjFromRedis(_redis, "TOKEN_TIME_OUT", "TOKEN_TIME_OUT", "SYSTEM").values);
                         if (tmpTokenTimeout > 0)
                         {
                             tokenTimeout = tmpTokenTimeout;
@@ -658,10 +655,10 @@ namespace CommonObj.common
             try
             {
                 var aData = _redis.getAllkeyByPattern(_redis.DB_INDEX_DATA_USER, "TRANS_");
-                foreach (var _ischeck in aData)
+                foreach (var _key in aData)
                 {
 
-                    buyTicketObj _ticketObj = JsonConvert.DeserializeObject<buyTicketObj>(_redis.getByKey(_redis.DB_INDEX_DATA_USER, _ischeck));
+                    buyTicketObj _ticketObj = JsonConvert.DeserializeObject<buyTicketObj>(_redis.getByKey(_redis.DB_INDEX_DATA_USER, _key));
 
                     for (int i = 0; i < _ticketObj.ticket.Length; i++)
                     {
@@ -846,7 +843,7 @@ namespace CommonObj.common
                         "         </Result>\n" +
                         "      </ns2:gwOperationResponse>\n" +
                         "   </S:Body>\n" +
-                        "</S:Envelope>"; ;
+                        "</S:Envelope>";
                 _log.Info("Response :" + reqeust + ": " + result);
 
                 string error = "-2000";
@@ -860,10 +857,10 @@ namespace CommonObj.common
                     {
                         //success
 
-                        var resultTransId = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult view :" + resultTransId);
+                        var returnValue = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult view :" + returnValue);
 
-                        package = resultTransId.Split('|')[6];
+                        package = returnValue.Split('|')[6];
                         _log.Info("The packet of msisdn :" + msisdn_r + " is: " + package);
                     }
                 }
@@ -944,22 +941,21 @@ namespace CommonObj.common
                     if (error == "0")
                     {
                         //success
-                        string resultTransId_return = "";
-                        var resultTransId = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult :" + resultTransId);
+                        var returnValue = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult :" + returnValue);
 
-                        resultTransId_return = resultTransId.Split('|')[0];
-                        var _toppupTransID_return = resultTransId.Split('|')[1];
+                        string returnCode = returnValue.Split('|')[0];
+                        var returnMessage = returnValue.Split('|')[1];
 
-                        if (resultTransId_return == "0")
+                        if (returnCode == "0")
                         {
                             result = "0";
                         }
-                        else if (resultTransId_return == "S-PRF-00025")
+                        else if (returnCode == "S-PRF-00025")
                         {
                             result = "21";
                         }
-                        else if (resultTransId_return == "55")
+                        else if (returnCode == "55")
                         {
                             result = "1";
                         }
@@ -1025,24 +1021,24 @@ namespace CommonObj.common
                 _log.Info("Request :" + reqeust + ", input: " + inputCharge );
                 //start post
 
-                string result1 = sendPostXML(_urlRequest, "300000", xmlData);
-                _log.Info("Response :" + reqeust + ": " + result1);
+                string response = sendPostXML(_urlRequest, "300000", xmlData);
+                _log.Info("Response :" + reqeust + ": " + response);
 
                 string error = "-2000";
-                if (!string.IsNullOrEmpty(result1))
+                if (!string.IsNullOrEmpty(response))
                 {
                     XmlDocument xmlDoc = new XmlDocument();
-                    xmlDoc.LoadXml(result1);
+                    xmlDoc.LoadXml(response);
                     error = xmlDoc.GetElementsByTagName("error").Item(0).InnerText;
                     var responseDescription = xmlDoc.GetElementsByTagName("description").Item(0).InnerText;
                     if (error == "0")
                     {
                         //success
                         
-                        var resultTransId = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
-                        _log.Info("ressult :" + resultTransId);
-                        errCode = resultTransId.Split('|')[0];
-                        errMsg = resultTransId.Split('|')[1];
+                        var returnValue = xmlDoc.GetElementsByTagName("return").Item(0).InnerText;
+                        _log.Info("ressult :" + returnValue);
+                        errCode = returnValue.Split('|')[0];
+                        errMsg = returnValue.Split('|')[1];
                        
                     }
                 }
@@ -1149,7 +1145,7 @@ namespace CommonObj.common
             string result = "-1";
             try
             {
-                string xmlData = "{\n" +
+                string jsonData = "{\n" +
                     "    \"username\": \"$user\",\n" +
                     "    \"password\": \"$pass\",\n" +
                     "    \"msisdn\": \"$msisdn\",\n" +
@@ -1164,27 +1160,27 @@ namespace CommonObj.common
                 var _passWordEncode = CommonFunction.Sha256Hash(_passWordSource + reqeust);
                 _log.Info("accessKey: " + _passWordEncode);
 
-                xmlData = xmlData.Replace("$user", _User);
-                xmlData = xmlData.Replace("$pass", _passWordEncode);
-                xmlData = xmlData.Replace("$msisdn", msisdn);
-                xmlData = xmlData.Replace("$reqeust", reqeust);
+                jsonData = jsonData.Replace("$user", _User);
+                jsonData = jsonData.Replace("$pass", _passWordEncode);
+                jsonData = jsonData.Replace("$msisdn", msisdn);
+                jsonData = jsonData.Replace("$reqeust", reqeust);
                 
 
 
-                _log.Info("Request :" + reqeust + ", jsomPost: " + xmlData);
+                _log.Info("Request :" + reqeust + ", jsomPost: " + jsonData);
                 //start post
 
-                string result1 = SendPost(_urlRequest, xmlData, _log);
-                _log.Info("Response :" + reqeust + ": " + result1);
-                walletCheckExists walletCheckExists = JsonConvert.DeserializeObject<walletCheckExists>(result1);
-                if (walletCheckExists.Status == "200" )
+                string response = SendPost(_urlRequest, jsonData, _log);
+                _log.Info("Response :" + reqeust + ": " + response);
+                walletCheckExists _responseObj = JsonConvert.DeserializeObject<walletCheckExists>(response);
+                if (_responseObj.Status == "200" )
                 {
-                    if (walletCheckExists.Result.AccountState == "1"
-                        && walletCheckExists.Result.Role == "EU")
+                    if (_responseObj.Result.AccountState == "1"
+                        && _responseObj.Result.Role == "EU")
                     {
                         result = "1";//tồn tại
                     }
-                    else if (walletCheckExists.Result.AccountState == "-1")
+                    else if (_responseObj.Result.AccountState == "-1")
                     {
                         result = "2";//da bi khoa
                     }
@@ -1212,8 +1208,7 @@ namespace CommonObj.common
             var httpContent = new StringContent(str, Encoding.UTF8, "application/json");
             using (var client = new HttpClient())
             {
-                var timespan = new TimeSpan(0, 5, 0);
-                client.Timeout = timespan;
+                client.Timeout = new TimeSpan(0, 5, 0);
                 var response = client.PostAsync(url, httpContent).Result;
 
                 if (response.IsSuccessStatusCode)
@@ -1240,13 +1235,13 @@ namespace CommonObj.common
                
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(api_path);
 
-                byte[] a = Encoding.UTF8.GetBytes(xml);
+                byte[] bytes = Encoding.UTF8.GetBytes(xml);
                 httpWebRequest.ContentType = "text/xml; encoding='utf-8'";
-                httpWebRequest.ContentLength = a.Length;
+                httpWebRequest.ContentLength = bytes.Length;
                 httpWebRequest.Method = "POST";
                 httpWebRequest.Timeout = Convert.ToInt32(timeout);
                 Stream requestStream = httpWebRequest.GetRequestStream();
-                requestStream.Write(a, 0, a.Length);
+                requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
                 using WebResponse response = httpWebRequest.GetResponse();
                 result = (new StreamReader(response.GetResponseStream())).ReadToEnd();
