@@ -11,9 +11,8 @@ namespace CommonObj.common
 
         public static string EncryptUseMD5(string plainText)
         {
-            MD5CryptoServiceProvider x = new MD5CryptoServiceProvider();
-            string res = Convert.ToBase64String(x.ComputeHash(Encoding.ASCII.GetBytes(plainText)));
-            return res;
+            MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+            return Convert.ToBase64String(md5.ComputeHash(Encoding.ASCII.GetBytes(plainText)));
         }
 
         public static string Encrypt(string clearText, string EncryptionKey)

@@ -10,9 +10,8 @@ namespace CommonObj.common
 
         public static string EncryptUseMD5(string plainText)
         {
-            MD5CryptoServiceProvider x = new MD5CryptoServiceProvider();
-            string res = Convert.ToBase64String(x.ComputeHash(Encoding.ASCII.GetBytes(plainText)));
-            return res;
+            MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+            return Convert.ToBase64String(md5.ComputeHash(Encoding.ASCII.GetBytes(plainText)));
         }
         public static string Encrypt(string plainText, string key)
         {
@@ -32,9 +31,8 @@ namespace CommonObj.common
                 byte[] resultArray = cTransform.TransformFinalBlock(toEncryptedArray, 0, toEncryptedArray.Length);
                 str = Convert.ToBase64String(resultArray, 0, resultArray.Length);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string msg = ex.Message;
                 throw;
             }
             return str;
