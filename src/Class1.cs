@@ -1,7 +1,7 @@
 namespace CommonObj
 {
     /// <summary>
-    /// Has no members; nothing in the shown files refers to it.
+    /// Has no members; nothing in the library refers to it.
     /// </summary>
     public class Class1
     {

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 namespace CommonObj.lotoModel
 {
     /// <summary>
-    /// Class name differs from the file name.
+    /// Base reply carrying a list of terms not yet drawn.
     /// </summary>
     public class listTermNotDraw : Response
     {
